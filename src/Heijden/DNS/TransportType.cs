@@ -1,0 +1,18 @@
+namespace Heijden.DNS
+{
+	/// <summary>
+	/// Tranport type: TCP or UDP
+	/// </summary>
+	public enum TransportType : int
+	{
+		/// <summary>
+		/// Use UDP sockets
+		/// </summary>
+		Udp,
+
+		/// <summary>
+		/// Use TCP sockets
+		/// </summary>
+		Tcp,
+	}
+}
