@@ -396,9 +396,10 @@ namespace GarneLix.ThinkDKIM.Manager.Cryptography
 	/// <summary>
 	/// Sequential layout with an ANSI string because the object identifier field is a char pointer,
 	/// not a wide string.
+	/// A class, so that passed by value it reaches the native call as the pointer it takes.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential)]
-	public struct CRYPT_ALGORITHM_IDENTIFIER
+	public class CRYPT_ALGORITHM_IDENTIFIER
 	{
 		/// <summary>
 		/// Object identifiers are plain ASCII, so LPStr marshals them without loss.
@@ -415,6 +416,16 @@ namespace GarneLix.ThinkDKIM.Manager.Cryptography
 	/// Count comes before pointer to match the native blob; cbData must equal the bytes at pbData.
 	/// </summary>
 	internal struct CERT_NAME_BLOB
+	{
+		public int cbData;
+		public IntPtr pbData;
+	}
+
+	/// <summary>
+	/// Generic count-then-pointer blob; public because CRYPT_ALGORITHM_IDENTIFIER carries one.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential)]
+	public struct CRYPTOAPI_BLOB
 	{
 		public int cbData;
 		public IntPtr pbData;
@@ -441,6 +452,39 @@ namespace GarneLix.ThinkDKIM.Manager.Cryptography
 	{
 		public uint cExtension;
 		public IntPtr rgExtension;
+	}
+
+	/// <summary>
+	/// Native CRYPT_KEY_PROV_INFO. A class, so that passed by value it reaches the native calls as
+	/// the pointer they take; the strings are wide, as the native fields are.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+	public class CRYPT_KEY_PROV_INFO
+	{
+		public string pwszContainerName;
+		public string pwszProvName;
+		public CryptographicProvider dwProvType;
+		public CspOptions dwFlags;
+		public uint cProvParam;
+		public IntPtr rgProvParam;
+		public KeySpecification dwKeySpec;
+	}
+
+	/// <summary>
+	/// Native SYSTEMTIME. A class, so that a null reference reaches the native call as a null
+	/// pointer.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential)]
+	public class SysTime
+	{
+		public ushort wYear;
+		public ushort wMonth;
+		public ushort wDayOfWeek;
+		public ushort wDay;
+		public ushort wHour;
+		public ushort wMinute;
+		public ushort wSecond;
+		public ushort wMilliseconds;
 	}
 
 	/// <summary>
