@@ -38,8 +38,8 @@ namespace GarneLix.ThinkDKIM.Manager
 		{
 			using (var service = new ServiceController(SERVICE_NAME))
 			{
-				// DependentServices lists every service that depends on this one, directly or not,
-				// in the order they are stopped; the running ones are started again in reverse.
+				// DependentServices lists the services that depend on this one in the order they
+				// are stopped, so the running ones are started again in reverse.
 				var running = new List<ServiceController>();
 				foreach (ServiceController dependent in service.DependentServices)
 				{
