@@ -72,10 +72,11 @@ namespace GarneLix.ThinkDKIM.Manager
 			// The lower etched line sits 90 pixels above the outer bottom edge, just over the OK
 			// and Cancel buttons.
 			height = Height - 90;
-			pen = new Pen(Color.Gray);
+			pen.Color = Color.Gray;
 			e.Graphics.DrawLine(pen, 0, height + 0, width, height + 0);
 			pen.Color = Color.White;
 			e.Graphics.DrawLine(pen, 0, height + 1, width, height + 1);
+			pen.Dispose();
 		}
 
 		/// <summary>

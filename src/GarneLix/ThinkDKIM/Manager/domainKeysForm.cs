@@ -230,12 +230,14 @@ namespace GarneLix.ThinkDKIM.Manager
         {
             if (MessageBox.Show("You are about to restart IIS Admin Service and all dependent services.", "IIS Restart", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK)
             {
-                var form = new formIISRestart();
-                // The status updates only when the restart dialog reports success; otherwise the
-                // restart notice stays.
-                if (form.ShowDialog() == DialogResult.OK)
+                using (var form = new formIISRestart())
                 {
-                    UpdateStatus();
+                    // The status updates only when the restart dialog reports success; otherwise the
+                    // restart notice stays.
+                    if (form.ShowDialog() == DialogResult.OK)
+                    {
+                        UpdateStatus();
+                    }
                 }
             }
         }
@@ -368,9 +370,9 @@ namespace GarneLix.ThinkDKIM.Manager
             var values = new String[] { 
                     domainKey.Domain,
                     domainKey.Selector, 
-                    domainKey.Certificate == null ? null : domainKey.Certificate.NotAfter.ToString("dd/MM/yyyy"),
+                    domainKey.Certificate == null ? "N/A" : domainKey.Certificate.NotAfter.ToString("dd/MM/yyyy"),
                     domainKey.Certificate == null ? "N/A" : domainKey.Certificate.SignatureAlgorithm.FriendlyName,
-                    domainKey.Certificate == null ? null : domainKey.Certificate.PublicKey.Key.KeySize.ToString("0 Bits"),
+                    domainKey.Certificate == null ? "N/A" : domainKey.Certificate.PublicKey.Key.KeySize.ToString("0 Bits"),
                     domainKey.Enabled ? "yes" : "no" };
 
             if (item == null)

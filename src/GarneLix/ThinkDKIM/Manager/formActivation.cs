@@ -298,6 +298,7 @@ namespace GarneLix.ThinkDKIM.Manager {
 			// The same pen is reused for the white lower pixel.
 			p.Color = Color.White;
 			e.Graphics.DrawLine(p, 0, y + 1, w, y + 1);
+			p.Dispose();
 		}
 
 

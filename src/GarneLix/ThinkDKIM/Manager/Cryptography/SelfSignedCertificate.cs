@@ -161,7 +161,7 @@ namespace GarneLix.ThinkDKIM.Manager.Cryptography
 					pwszProvName = certificateInfo.ProviderName,
 					dwProvType = certificateInfo.Provider,
 					dwFlags = CspOptions.UseMachineKeyset,
-					dwKeySpec = KeySpecification.KeyExchange,
+					dwKeySpec = certificateInfo.KeySpecification,
 				};
 
 
