@@ -22,7 +22,7 @@ namespace GarneLix.ThinkDKIM.Manager
             InitializeComponent();
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void domainKeysForm_Load(object sender, EventArgs e)
         {
             foreach (DomainKey domainKey in Core.DomainKeys)
             {
@@ -142,11 +142,11 @@ namespace GarneLix.ThinkDKIM.Manager
 
         private void listViewDomainKeys_Export(object sender, EventArgs e)
         {
-            using (var FormExportPublicKey = new FormExportPublicKey())
+            using (var formExportPublicKey = new FormExportPublicKey())
             {
                 foreach (ListViewItem item in this.listViewDomainKeys.SelectedItems)
                 {
-                    FormExportPublicKey.Open((DomainKey)item.Tag);
+                    formExportPublicKey.Open((DomainKey)item.Tag);
                 }
             }
         }
@@ -212,11 +212,11 @@ namespace GarneLix.ThinkDKIM.Manager
 
         private void listViewDomainKeys_ExportCertificate(object sender, EventArgs e)
         {
-            using (var FormExportCertificate = new FormExportCertificate())
+            using (var formExportCertificate = new FormExportCertificate())
             {
                 foreach (ListViewItem item in this.listViewDomainKeys.SelectedItems)
                 {
-                    FormExportCertificate.Open((DomainKey)item.Tag);
+                    formExportCertificate.Open((DomainKey)item.Tag);
                 }
             }
         }
@@ -825,7 +825,7 @@ namespace GarneLix.ThinkDKIM.Manager
             this.Name = "domainKeysForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "ThinkDKIM Manager";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.domainKeysForm_Load);
             this.contextMenuStrip1.ResumeLayout(false);
             this.menuStrip1.ResumeLayout(false);
             this.menuStrip1.PerformLayout();
