@@ -66,7 +66,6 @@ namespace GarneLix.ThinkDKIM.Manager
             this.exportCertificateToolStripMenuItem.Enabled = hasSelectedItems;
             this.deleteToolStripMenuItem.Enabled = hasSelectedItems;
 
-            this.propertiesToolStripMenuItem.Enabled = hasSelectedItems;
             this.toolStripMenuItemExport.Enabled = hasSelectedItems;
             this.toolStripMenuItemTest.Enabled = hasSelectedItems;
             this.toolStripMenuItemProperties.Enabled = hasSelectedItems;
@@ -464,7 +463,7 @@ namespace GarneLix.ThinkDKIM.Manager
             this.columnSelector = new System.Windows.Forms.ColumnHeader();
             this.columnExpiration = new System.Windows.Forms.ColumnHeader();
             this.columnKeySize = new System.Windows.Forms.ColumnHeader();
-            this.columnSigAlg = ((System.Windows.Forms.ColumnHeader)(new System.Windows.Forms.ColumnHeader()));
+            this.columnSigAlg = new System.Windows.Forms.ColumnHeader();
             this.columnActive = new System.Windows.Forms.ColumnHeader();
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.newToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
