@@ -247,7 +247,7 @@ namespace GarneLix.ThinkDKIM.Manager
             try
             {
                 // A failure to start the browser is reported and does not close the form.
-                Process.Start("https://www.vendor.example/products/thinkdkim/help/?ref=app");
+                Process.Start(Core.URL_HELP);
             }
             catch (Exception ex)
             {
@@ -307,7 +307,7 @@ namespace GarneLix.ThinkDKIM.Manager
                             values.Add("license", Convert.ToBase64String(license));
                         }
 
-                        var response = webClient.UploadString("https://api.vendor.example/version/latest", Utilities.ToNameValueString(values));
+                        var response = webClient.UploadString(Core.URL_UPDATES, Utilities.ToNameValueString(values));
 
                         var latest = Utilities.ToNameValueCollection(response);
 
@@ -327,7 +327,7 @@ namespace GarneLix.ThinkDKIM.Manager
 
                                 try
                                 {
-                                    Process.Start("https://www.vendor.example/products/thinkdkim/?ref=app");
+                                    Process.Start(Core.URL_PRODUCT);
                                 }
                                 catch (Exception ex)
                                 {
