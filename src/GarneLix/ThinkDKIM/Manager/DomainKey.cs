@@ -55,16 +55,16 @@ namespace GarneLix.ThinkDKIM.Manager
             if (_registryKey == null)
                 _registryKey = Registry.LocalMachine.CreateSubKey(keyName);
 
-            using (X509RegistryStore _registryStore = new X509RegistryStore(RegistryNative.HKEY_LOCAL_MACHINE, REGISTRY_STORE_KEY))
+            using (X509RegistryStore registryStore = new X509RegistryStore(RegistryNative.HKEY_LOCAL_MACHINE, REGISTRY_STORE_KEY))
             {
-                _registryStore.Open();
+                registryStore.Open();
 
                 byte[] thumbprintBin = (byte[])_registryKey.GetValue(REGISTRY_VALUE_CERTIFICATE);
                 if (thumbprintBin != null)
                 {
                     // The registry holds the thumbprint as raw hash bytes. Here it becomes the hex
                     // string Find expects. If no certificate matches, Certificate stays null.
-                    X509Certificate2Collection certificates = _registryStore.Store.Certificates.Find(X509FindType.FindByThumbprint, BitConverter.ToString(thumbprintBin).Replace("-", string.Empty), false);
+                    X509Certificate2Collection certificates = registryStore.Store.Certificates.Find(X509FindType.FindByThumbprint, BitConverter.ToString(thumbprintBin).Replace("-", string.Empty), false);
                     if (certificates.Count > 0)
                         _certificate = certificates[0];
                 }
@@ -316,13 +316,13 @@ namespace GarneLix.ThinkDKIM.Manager
                     return;
             }
 
-            using (X509RegistryStore _registryStore = new X509RegistryStore(RegistryNative.HKEY_LOCAL_MACHINE, REGISTRY_STORE_KEY))
+            using (X509RegistryStore registryStore = new X509RegistryStore(RegistryNative.HKEY_LOCAL_MACHINE, REGISTRY_STORE_KEY))
             {
-                _registryStore.Open();
+                registryStore.Open();
                 // If removal fails, the error is ignored and _certificate is kept.
                 try
                 {
-                    _registryStore.Store.Remove(_certificate);
+                    registryStore.Store.Remove(_certificate);
                     _certificate = null;
                 }
                 catch
@@ -396,13 +396,13 @@ namespace GarneLix.ThinkDKIM.Manager
         {
             X509Certificate2 newCert;
 
-            using (var _certStore = new X509RegistryStore(RegistryNative.HKEY_LOCAL_MACHINE, REGISTRY_STORE_KEY))
+            using (var certStore = new X509RegistryStore(RegistryNative.HKEY_LOCAL_MACHINE, REGISTRY_STORE_KEY))
             {
                 var certInfo = new CertificateInfo();
 
-                _certStore.Open();
+                certStore.Open();
 
-                certInfo.TargetStore = _certStore.Store;
+                certInfo.TargetStore = certStore.Store;
                 certInfo.DistinguishedName = "CN=" + Domain;
                 certInfo.Provider = CryptographicProvider.RsaAes;
                 certInfo.ProviderName = "Microsoft Enhanced RSA and AES Cryptographic Provider";
