@@ -103,7 +103,7 @@ namespace GarneLix.ThinkDKIM.Manager
             {
                 // Only the hash is stored. The certificate itself lives in the registry
                 // certificate store and is matched up again by thumbprint in the constructor.
-                _registryKey.SetValue(REGISTRY_VALUE_CERTIFICATE, (byte[])value.GetCertHash(), RegistryValueKind.Binary);
+                _registryKey.SetValue(REGISTRY_VALUE_CERTIFICATE, value.GetCertHash(), RegistryValueKind.Binary);
 
                 _certificate = value;
             }
@@ -147,7 +147,7 @@ namespace GarneLix.ThinkDKIM.Manager
                 // A stored value of 2 means no value exists. In that case the write always
                 // happens, so the value gets persisted even when it equals the default of true
                 // that the getter reports.
-                if ((current != 2 && (current == 1) == value))
+                if (current != 2 && (current == 1) == value)
                     return;
 
                 _registryKey.SetValue(REGISTRY_VALUE_ENABLED, value ? 1 : 0);
@@ -169,7 +169,7 @@ namespace GarneLix.ThinkDKIM.Manager
                 publicKeyBin.Insert(0, 0x00);
                 // This length is taken after the 0x00 is added, so it covers it. Each later length
                 // is likewise the count of everything already built.
-                PrependPemHeader(ref publicKeyBin, publicKeyBin.Count);
+                PrependAsnLength(publicKeyBin, publicKeyBin.Count);
                 publicKeyBin.Insert(0, ASN_BIT_STRING);
                 publicKeyBin.InsertRange(0, RSA_OID);
                 // The AlgorithmIdentifier SEQUENCE length is written as one short-form byte. That
@@ -178,7 +178,7 @@ namespace GarneLix.ThinkDKIM.Manager
                 publicKeyBin.Insert(0, ASN_SEQUENCE);
                 // The outer length covers the AlgorithmIdentifier, the BIT STRING tag and its
                 // length bytes, and the key.
-                PrependPemHeader(ref publicKeyBin, publicKeyBin.Count);
+                PrependAsnLength(publicKeyBin, publicKeyBin.Count);
                 publicKeyBin.Insert(0, ASN_SEQUENCE);
 
                 return Convert.ToBase64String(publicKeyBin.ToArray());
@@ -240,9 +240,9 @@ namespace GarneLix.ThinkDKIM.Manager
         }
 
         /// <summary>
-        /// Inserts the ASN.1 header at the beginning of the key value
+        /// Inserts the ASN.1 length at the beginning of the key value
         /// </summary>
-        private static void PrependPemHeader(ref List<byte> blob, int length)
+        private static void PrependAsnLength(List<byte> blob, int length)
         {
             // If more than 255 bytes, insert a second byte that represent the final length, e.g. first 0x82 then 0x01 0x0a for 266 bytes
             if (length > 255)
