@@ -344,27 +344,27 @@ namespace GarneLix.ThinkDKIM.Manager
 
             foreach (var record in records)
             {
-                string t = record.ToString();
+                string text = record.ToString();
 
                 // Each TXT record is split on ';' into name=value pairs. Only tag "p" is used,
                 // compared case-insensitively. A later record or tag overwrites an earlier one.
-                int i = t.Length;
-                int j = 0;
-                int k = 0;
+                int length = text.Length;
+                int start = 0;
+                int end = 0;
 
-                while (j < i)
+                while (start < length)
                 {
-                    k = t.IndexOf(';', j);
-                    if (k == -1)
-                        k = i;
+                    end = text.IndexOf(';', start);
+                    if (end == -1)
+                        end = length;
 
-                    string parameter = t.Substring(j, k - j);
-                    int l = parameter.IndexOf('=');
+                    string parameter = text.Substring(start, end - start);
+                    int separator = parameter.IndexOf('=');
 
-                    if (l != -1 && parameter.Substring(0, l).Trim().ToLower() == "p")
-                        value = parameter.Substring(l + 1).Trim();
+                    if (separator != -1 && parameter.Substring(0, separator).Trim().ToLower() == "p")
+                        value = parameter.Substring(separator + 1).Trim();
 
-                    j = k + 1;
+                    start = end + 1;
                 }
             }
 
