@@ -29,7 +29,7 @@ namespace GarneLix.ThinkDKIM.Manager.Cryptography
 			if (certificateInfo.TargetStore == null) throw new ArgumentNullException("certificateInfo.TargetStore");
 
 			GCHandle hGCHandle = new GCHandle();
-			IntPtr hRootCert = IntPtr.Zero;
+			IntPtr hKey = IntPtr.Zero;
 			IntPtr hCert = IntPtr.Zero;
 
 
@@ -42,41 +42,41 @@ namespace GarneLix.ThinkDKIM.Manager.Cryptography
 				// The distinguished name is pinned because CertStrToNameW reads it through a raw
 				// pointer; the handle is freed in the finally block.
 				hGCHandle = GCHandle.Alloc(certificateInfo.DistinguishedName, GCHandleType.Pinned);
-				IntPtr Error;
+				IntPtr error;
 
 				// First call passes a null buffer only to learn the encoded length in nSize; the
 				// second call fills a buffer of exactly that size.
 				if (!CryptoNative.CertStrToNameW(
 					X509Encoding.AsnString, hGCHandle.AddrOfPinnedObject(),
 					X509Encoding.AsnString | X509Encoding.OidString | X509Encoding.ReverseRdns, IntPtr.Zero,
-					null, ref nSize, out Error))
+					null, ref nSize, out error))
 				{
-					// On failure Error points into the input string at the offending character, so
+					// On failure error points into the input string at the offending character, so
 					// the message carries the rest of the name from that point.
-					throw new ArgumentException(Marshal.PtrToStringUni(Error));
+					throw new ArgumentException(Marshal.PtrToStringUni(error));
 				}
 
-				byte[] pszX500 = new byte[nSize];
+				byte[] encodedName = new byte[nSize];
 
 				if (!CryptoNative.CertStrToNameW(
 					X509Encoding.AsnString, hGCHandle.AddrOfPinnedObject(),
 					X509Encoding.AsnString | X509Encoding.OidString | X509Encoding.ReverseRdns, IntPtr.Zero,
-					pszX500, ref nSize, out Error))
+					encodedName, ref nSize, out error))
 				{
-					throw new ArgumentException(Marshal.PtrToStringUni(Error));
+					throw new ArgumentException(Marshal.PtrToStringUni(error));
 				}
 
 
 				// The encoded name is copied to unmanaged memory because the self-sign call takes
 				// it as a blob pointer; the same blob serves as both subject and issuer.
-				CERT_NAME_BLOB SubjectIssuerBlob = new CERT_NAME_BLOB
+				CERT_NAME_BLOB subjectIssuerBlob = new CERT_NAME_BLOB
 				{
-					pbData = Marshal.AllocHGlobal(pszX500.Length)
+					pbData = Marshal.AllocHGlobal(encodedName.Length)
 				};
 
-				Marshal.Copy(pszX500, 0, SubjectIssuerBlob.pbData, pszX500.Length);
+				Marshal.Copy(encodedName, 0, subjectIssuerBlob.pbData, encodedName.Length);
 
-				SubjectIssuerBlob.cbData = pszX500.Length;
+				subjectIssuerBlob.cbData = encodedName.Length;
 
 				// A fresh GUID gives each certificate its own key container, so CreateKeyset never
 				// collides with an existing container.
@@ -95,9 +95,9 @@ namespace GarneLix.ThinkDKIM.Manager.Cryptography
 					throw new Win32Exception(Marshal.GetLastWin32Error());
 				}
 
-				// hRootCert holds the generated key handle only; the key itself persists in the
+				// hKey holds the generated key handle only; the key itself persists in the
 				// container after CryptDestroyKey in the finally block.
-				if (!CryptoNative.CryptGenKey(hCrypt, certificateInfo.KeySpecification, certificateInfo.KeyFlags, out hRootCert))
+				if (!CryptoNative.CryptGenKey(hCrypt, certificateInfo.KeySpecification, certificateInfo.KeyFlags, out hKey))
 				{
 					throw new Win32Exception(Marshal.GetLastWin32Error());
 				}
@@ -129,7 +129,7 @@ namespace GarneLix.ThinkDKIM.Manager.Cryptography
 				hCert =
 					CryptoNative.CertCreateSelfSignCertificate(
 						hCrypt,
-						ref SubjectIssuerBlob,
+						ref subjectIssuerBlob,
 						0,
 						keyProviderInfo,
 						signatureAlgorithm,
@@ -182,7 +182,7 @@ namespace GarneLix.ThinkDKIM.Manager.Cryptography
 
 				// Freed only on the success path, after every native call that reads the name blob
 				// has finished.
-				Marshal.FreeHGlobal(SubjectIssuerBlob.pbData);
+				Marshal.FreeHGlobal(subjectIssuerBlob.pbData);
 				return outCert;
 
 			}
@@ -200,9 +200,9 @@ namespace GarneLix.ThinkDKIM.Manager.Cryptography
 					CryptoNative.CertFreeCertificateContext(hCert);
 				}
 
-				if (hRootCert != IntPtr.Zero)
+				if (hKey != IntPtr.Zero)
 				{
-					CryptoNative.CryptDestroyKey(hRootCert);
+					CryptoNative.CryptDestroyKey(hKey);
 				}
 
 			}
