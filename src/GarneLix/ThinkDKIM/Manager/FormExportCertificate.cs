@@ -62,20 +62,20 @@ namespace GarneLix.ThinkDKIM.Manager
 		private void FormExportCertificate_Paint(object sender, PaintEventArgs e)
 		{
 			int width = Width;
-			int height = 40;
+			int y = 40;
 
 			Pen pen = new Pen(Color.Gray);
-			e.Graphics.DrawLine(pen, 0, height + 0, width, height + 0);
+			e.Graphics.DrawLine(pen, 0, y, width, y);
 			pen.Color = Color.White;
-			e.Graphics.DrawLine(pen, 0, height + 1, width, height + 1);
+			e.Graphics.DrawLine(pen, 0, y + 1, width, y + 1);
 
 			// The lower etched line sits 90 pixels above the outer bottom edge, just over the OK
 			// and Cancel buttons.
-			height = Height - 90;
+			y = Height - 90;
 			pen.Color = Color.Gray;
-			e.Graphics.DrawLine(pen, 0, height + 0, width, height + 0);
+			e.Graphics.DrawLine(pen, 0, y, width, y);
 			pen.Color = Color.White;
-			e.Graphics.DrawLine(pen, 0, height + 1, width, height + 1);
+			e.Graphics.DrawLine(pen, 0, y + 1, width, y + 1);
 			pen.Dispose();
 		}
 
