@@ -1,7 +1,7 @@
 namespace Heijden.DNS
 {
 	/// <summary>
-	/// Tranport type: TCP or UDP
+	/// Transport type: TCP or UDP
 	/// </summary>
 	public enum TransportType : int
 	{
